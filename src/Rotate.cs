@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class Rotate : MonoBehaviour {
+
+	private Vector3 angle;
+	
+	void Start () {
+		angle = transform.eulerAngles;
+	
+	}
+	
+	void Update () {
+		// Spins 100 degrees per second about Y; X and Z stay as at start.
+		angle.y += Time.deltaTime * 100;
+		transform.eulerAngles = angle;
+	}
+}
