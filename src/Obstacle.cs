@@ -58,6 +58,16 @@ public class Obstacle
     {
     }
 
+    public Obstacle(float pos, float offset, float scaleX, float scaleY, float angle, bool moving, float moveDelta)
+        : this(pos, offset, scaleX, scaleY, angle, moving, moveDelta, false, ObstacleType.Bar)
+    {
+    }
+
+    public Obstacle(float pos, float offset, float scaleX, float scaleY, float angle, bool moving, float moveDelta, bool rotating)
+        : this(pos, offset, scaleX, scaleY, angle, moving, moveDelta, rotating, ObstacleType.Bar)
+    {
+    }
+
     public Obstacle copy()
     {
         // Passes every field, including motion settings and type, so the copy can be edited

@@ -249,7 +249,7 @@ public class RENVATEC_API : MonoBehaviour {
         IAPCustom.instance.CallBackProductBought += OnProductBought;
         // The listener is added only once per process; see isChecked.
         if (!isChecked) {
-            AndroidInAppPurchaseManager.instance.addEventListener("on_receive_produc_finished", UpdatePriceLocally);
+            AndroidInAppPurchaseManager.instance.addEventListener("on_retrieve_produc_finished", UpdatePriceLocally);
         }
         isChecked = true;
     }

@@ -155,6 +155,80 @@ public partial class Segments : MonoBehaviour {
         return new Segment(zPoints, obstacles, scorePoints);
     }
 
+    /// <summary>
+    /// Fills content for every key RoadManager.placeContent can ask for, from the tables init builds:
+    /// each table is cut into pieces, easy tables serve the difficulties below 10 and medium ones the
+    /// rest. Difficulty 0 is an empty stretch with a heart on the centre line, and a bonus row holds the
+    /// level marker across the road and a row of notes.
+    /// </summary>
+    public static void initContent() {
+        init();
+
+        List<Content> easy = cutTables(new string[] { "straightEasy", "ziczacEasy", "rightEasy", "downEasy", "upEasy" });
+        List<Content> medium = cutTables(new string[] { "straightMedium1", "ziczacMedium", "straightMedium2" });
+
+        content["0.0"] = new Content(0, contentLength, new ScorePoint[] {
+            new ScorePoint(7f, 0f, ScoreColorPointType.Heart)
+        }, obstacleDict["empty"]);
+
+        for (int difficulty = 1; difficulty < bonusLevel; difficulty++) {
+            List<Content> pieces = difficulty < 10 ? easy : medium;
+            for (int segment = 0; segment < contentCount[difficulty]; segment++) {
+                Content piece = pieces[(difficulty + segment) % pieces.Count];
+                content[difficulty + "." + segment] = new Content(difficulty, contentLength, piece.scorePoints, piece.obstacles);
+            }
+        }
+
+        // placeContent draws a bonus row from the count of bonusLevel or of the level below it.
+        int bonusRows = System.Math.Max(contentCount[bonusLevel - 1], contentCount[bonusLevel]);
+        for (int segment = 0; segment < bonusRows; segment++) {
+            content[bonusLevel + "." + segment] = new Content(bonusLevel, contentLength, new ScorePoint[] {
+                new ScorePoint(4f, 0f),
+                new ScorePoint(5f, 0f),
+                new ScorePoint(6f, 0f, ScoreColorPointType.Special),
+                new ScorePoint(7f, 0f),
+                new ScorePoint(8f, 0f)
+            }, new Obstacle[] {
+                new Obstacle(1f, 0f, 1f, 1f, 0f, false, 0f, false, ObstacleType.Text)
+            });
+        }
+    }
+
+    /// <summary>
+    /// RoadManager places a content every contentLength units, so each table is cut into pieces that
+    /// long, with positions counted from the piece's start.
+    /// </summary>
+    const int contentLength = 14;
+
+    static List<Content> cutTables(string[] names) {
+        List<Content> pieces = new List<Content>();
+        foreach (string name in names) {
+            float end = 0;
+            foreach (Obstacle o in obstacleDict[name]) end = System.Math.Max(end, o.pos);
+            foreach (ScorePoint p in scorePointDict[name]) end = System.Math.Max(end, p.pos);
+            for (float start = 0; start <= end; start += contentLength) {
+                List<Obstacle> obstacles = new List<Obstacle>();
+                foreach (Obstacle o in obstacleDict[name]) {
+                    if (o.pos >= start && o.pos < start + contentLength) {
+                        Obstacle piece = o.copy();
+                        piece.pos -= start;
+                        obstacles.Add(piece);
+                    }
+                }
+                List<ScorePoint> scorePoints = new List<ScorePoint>();
+                foreach (ScorePoint p in scorePointDict[name]) {
+                    if (p.pos >= start && p.pos < start + contentLength) {
+                        ScorePoint piece = p.copy();
+                        piece.pos -= start;
+                        scorePoints.Add(piece);
+                    }
+                }
+                pieces.Add(new Content(0, contentLength, scorePoints.ToArray(), obstacles.ToArray()));
+            }
+        }
+        return pieces;
+    }
+
 	/// <summary>
 	/// Fills only keys "1.0" through "4.0", each with its own fresh arrays, so changing one entry
 	/// leaves the others untouched. Any other key must be added elsewhere before randomContent can

@@ -1,0 +1,36 @@
+// Stand-in for the Unity Ads service: supported, and an ad shown plays for a few seconds, then reports
+// Finished, or the result a test sets.
+using System;
+
+namespace UnityEngine.Advertisements
+{
+    public enum ShowResult { Failed, Skipped, Finished }
+
+    public class ShowOptions
+    {
+        public bool pause;
+        public Action<ShowResult> resultCallback;
+    }
+
+    public static class Advertisement
+    {
+        const float adLength = 3f;
+
+        /// <summary>What the next ads report; only a test sets it.</summary>
+        public static ShowResult result = ShowResult.Finished;
+
+        static Advertisement() { Engine.Resetting += () => result = ShowResult.Finished; }
+
+        public static bool isSupported { get { return true; } }
+        public static bool allowPrecache { get; set; }
+        public static string gameId { get; private set; }
+
+        public static void Initialize(string appId, bool testMode) { gameId = appId; }
+
+        public static void Show(string zoneId, ShowOptions options)
+        {
+            ShowResult outcome = result;
+            Engine.Later(adLength, () => options?.resultCallback?.Invoke(outcome));
+        }
+    }
+}
