@@ -1,7 +1,7 @@
-// Stand-in for the Android native plug-in: Google Play billing and Google Play games. Their answers
-// arrive on a later frame, as from the device. Billing answers unpaid: a purchase fails and nothing is
-// owned, unless a test's own call sets paid. Google Play signs in a local player; a leaderboard keeps
-// the best score submitted to it.
+// Stand-in for the Android native plug-in (Google Play billing and Google Play games).
+// Answers arrive on a later frame, as from the device. Billing answers unpaid: a purchase fails and
+// nothing is owned, unless a test's own call sets paid. Google Play signs in a local player; a
+// leaderboard keeps the best score submitted to it.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -12,9 +12,8 @@ public delegate void DataEventHandlerFunction(CEvent e);
 
 public class CEvent
 {
-    public readonly string name;
     public readonly object data;
-    public CEvent(string name, object data) { this.name = name; this.data = data; }
+    public CEvent(object data) { this.data = data; }
 }
 
 public class EventDispatcher : MonoBehaviour
@@ -36,7 +35,7 @@ public class EventDispatcher : MonoBehaviour
                 if (name == eventName)
                 {
                     if (handler is EventHandlerFunction plain) plain();
-                    else ((DataEventHandlerFunction)handler)(new CEvent(eventName, data));
+                    else ((DataEventHandlerFunction)handler)(new CEvent(data));
                 }
         });
     }
@@ -105,7 +104,7 @@ public class AndroidInventory
 
 public class AndroidInAppPurchaseManager : Singletone<AndroidInAppPurchaseManager>
 {
-    public const int OK = 0, USER_CANCELED = 1, ITEM_ALREADY_OWNED = 7, ITEM_NOT_OWNED = 8;
+    const int OK = 0, USER_CANCELED = 1, ITEM_ALREADY_OWNED = 7, ITEM_NOT_OWNED = 8;
 
     /// <summary>The store's product list with prices, as its console holds it; the host declares it.</summary>
     public static readonly Dictionary<string, string> listing = new Dictionary<string, string>();
@@ -148,14 +147,13 @@ public class AndroidInAppPurchaseManager : Singletone<AndroidInAppPurchaseManage
     }
 }
 
-public enum GPConnectionState { STATE_UNCONFIGURED, STATE_DISCONNECTED, STATE_CONNECTING, STATE_CONNECTED }
-public enum GPBoardTimeSpan { TODAY, WEEK, ALL_TIME }
-public enum GPCollectionType { GLOBAL, FRIENDS }
+public enum GPConnectionState { STATE_DISCONNECTED, STATE_CONNECTING, STATE_CONNECTED }
+public enum GPBoardTimeSpan { ALL_TIME }
+public enum GPCollectionType { GLOBAL }
 
 public class GooglePlayerTemplate
 {
     public string playerId;
-    public string name;
 }
 
 public class GPScore
@@ -211,7 +209,7 @@ public class GooglePlayManager : Singletone<GooglePlayManager>
     {
         dispatchLater("leaderboards_loeaded", null, () =>
         {
-            player = new GooglePlayerTemplate { playerId = "local-" + Environment.UserName, name = Environment.UserName };
+            player = new GooglePlayerTemplate { playerId = "local-" + Environment.UserName };
             GooglePlayConnection.Connected();
         });
     }

@@ -1,12 +1,12 @@
-// Stand-in for the Facebook SDK: Init and Login succeed for a local account, and an API post is
-// accepted with no error.
+// Stand-in for the Facebook SDK.
+// Init and Login succeed for a local account, and an API post is accepted with no error.
 using System.Collections.Generic;
 using Facebook;
 using UnityEngine;
 
 namespace Facebook
 {
-    public enum HttpMethod { GET, POST, DELETE }
+    public enum HttpMethod { POST }
     public delegate void InitDelegate();
     public delegate void HideUnityDelegate(bool isGameShown);
     public delegate void FacebookDelegate(FBResult result);

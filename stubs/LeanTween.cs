@@ -1,5 +1,6 @@
-// Stand-in for the LeanTween add-on: scale and alpha tweens on a game object, with ease and delay,
-// changing the value over the frames of their time; cancel stops one.
+// Stand-in for the LeanTween add-on.
+// Scale and alpha tweens on a game object, with ease and delay, change the value over the frames of
+// their time; cancel stops one.
 using UnityEngine;
 
 public enum LeanTweenType { linear, easeOutExpo }

@@ -1,5 +1,6 @@
-// Stand-in for the NGUI add-on: widgets and panels keep their values, UIPlayAnimation plays its
-// target's clip, and TweenAlpha / TweenScale move a value over the frames of their duration.
+// Stand-in for the NGUI add-on.
+// Widgets and panels keep their values, UIPlayAnimation plays its target's clip, and TweenAlpha /
+// TweenScale move a value over the frames of their duration.
 using UnityEngine;
 
 public class UIWidget : MonoBehaviour

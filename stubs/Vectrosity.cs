@@ -1,14 +1,14 @@
-// Stand-in for the Vectrosity line add-on: a line keeps its points, widths and colours and measures
-// itself for real; drawing draws nothing.
+// Stand-in for the Vectrosity line add-on.
+// A line keeps its points, widths and colours and measures itself for real; drawing draws nothing.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
 namespace Vectrosity
 {
-    public enum LineType { Continuous, Discrete, Points }
+    public enum LineType { Continuous, Points }
     public enum Joins { Fill, Weld, None }
-    public enum EndCap { Front, Back, Both, Mirror, None }
+    public enum EndCap { Mirror }
 
     public class RefInt
     {
@@ -21,11 +21,11 @@ namespace Vectrosity
         static readonly Dictionary<string, EndCap> endCaps = new Dictionary<string, EndCap>();
         static Canvas canvas2D, canvasFor3D;
 
-        public string name;
         public List<Vector3> points3;
         public bool continuousTexture, smoothWidth, smoothColor;
         public string endCap;
         public Color color = Color.white;
+        readonly string name;
         readonly Material material;
         readonly float lineWidth;
         float[] widths, distances;

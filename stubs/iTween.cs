@@ -1,5 +1,6 @@
-// Stand-in for the iTween add-on: MoveTo / MoveFrom / ScaleTo / ScaleFrom change the position or scale
-// over the frames of their time, after their delay, with their ease and loop, then send oncomplete.
+// Stand-in for the iTween add-on.
+// MoveTo / MoveFrom / ScaleTo / ScaleFrom change the position or scale over the frames of their time,
+// after their delay, with their ease and loop, then send oncomplete.
 using System;
 using System.Collections;
 using UnityEngine;
@@ -7,7 +8,7 @@ using UnityEngine;
 public class iTween : MonoBehaviour
 {
     public enum EaseType { linear, easeInOutQuad, easeOutCubic, easeInCubic, easeOutExpo }
-    public enum LoopType { none, loop, pingPong }
+    public enum LoopType { none, pingPong }
 
     bool scaling, local, paused;
     Vector3 from, to;
@@ -85,7 +86,6 @@ public class iTween : MonoBehaviour
         begun = true;
         float run = time > 0 ? (elapsed - delay) / time : 1;
         if (loop == LoopType.pingPong) run = 1 - Math.Abs(run % 2 - 1);
-        else if (loop == LoopType.loop) run %= 1;
         else run = Math.Min(run, 1);
         current = Vector3.Lerp(from, to, Ease.Apply(ease.ToString(), run));
         if (loop != LoopType.none || run < 1) return;

@@ -233,6 +233,18 @@ public class ApiRules : Play
     }
 
     [Fact]
+    public void Product_details_that_arrive_update_the_prices_of_the_open_store()
+    {
+        Launch();
+        Host.Wait(3);
+        Send("MainMenu", "OpenStore");
+        AndroidInAppPurchaseManager.listing[RENVATEC_API.HEARTS_ITEM_10] = "$0.89";
+        AndroidInAppPurchaseManager.instance.retrieveProducDetails();
+        Host.Wait(0.1f);
+        Assert.Equal("$0.89", StoreMenuUI.instance.priceHearts10.text);
+    }
+
+    [Fact]
     public void Ad_removal_paid_in_a_test_is_saved_and_keeps_the_banner_hidden_after_a_new_launch()
     {
         Launch();
@@ -293,7 +305,7 @@ public class CheckRules : Play
         Send("MainMenu", "OpenStore");
         Send("Store", "WatchFreeVideo");
         Assert.Equal(MessageCustom.instance.INTERNET_CONNECTION_FAIL, Notice);
-        Application.reachability = NetworkReachability.ReachableViaCarrierDataNetwork;
+        Application.reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
         InternetChecker.instance.StartCheck(success => online = success);
         Assert.True(online);
     }

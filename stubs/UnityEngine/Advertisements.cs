@@ -1,5 +1,5 @@
-// Stand-in for the Unity Ads service: supported, and an ad shown plays for a few seconds, then reports
-// Finished, or the result a test sets.
+// Stand-in for the Unity Ads service.
+// Supported; an ad shown plays for a few seconds, then reports Finished, or the result a test sets.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -23,9 +23,7 @@ namespace UnityEngine.Advertisements
 
         public static bool isSupported { get { return true; } }
         public static bool allowPrecache { get; set; }
-        public static string gameId { get; private set; }
-
-        public static void Initialize(string appId, bool testMode) { gameId = appId; }
+        public static void Initialize(string appId, bool testMode) { }
 
         public static void Show(string zoneId, ShowOptions options)
         {

@@ -1,6 +1,6 @@
-// Stand-in for the engine's built-in components and assets. Nothing is rendered or heard: renderers,
-// materials, sounds and animations keep the values they are given; cameras map points for an
-// orthographic view; 2D colliders measure their box or circle bounds.
+// Stand-in for the engine's built-in components and assets.
+// Nothing is rendered or heard: renderers, materials, sounds and animations keep the values they are
+// given; cameras map points for an orthographic view; 2D colliders measure their box or circle bounds.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,5 +1,6 @@
-// Stand-in for the engine's player loop: scene loading, lifecycle messages, Invoke, coroutines,
-// 2D triggers and destruction, driven one frame at a time by the host.
+// Stand-in for the engine's player loop.
+// Scene loading, lifecycle messages, Invoke, coroutines, 2D triggers and destruction, driven one
+// frame at a time by the host.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -406,15 +407,15 @@ namespace UnityEngine
         static void SetParentField(Transform t, Transform parent) { parentField.SetValue(t, parent); }
 
         /// <summary>
-        /// Copies what the engine serializes: every field of an engine or add-on component, the public and
-        /// [SerializeField] fields of a script. References to parts of the copied hierarchy point at the copy's parts.
+        /// Copies what the engine serializes: every field of an engine or add-on component, the public fields
+        /// of a script. References to parts of the copied hierarchy point at the copy's parts.
         /// </summary>
         static void CopyFields(Component from, Component to, Dictionary<Object, Object> map)
         {
             bool native = from.GetType().Assembly == typeof(Engine).Assembly;
             for (Type t = from.GetType(); t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (!f.IsNotSerialized && (native || f.IsPublic || f.IsDefined(typeof(SerializeField), false)))
+                    if (!f.IsDefined(typeof(NonSerializedAttribute), false) && (native || f.IsPublic))
                         f.SetValue(to, Remap(f.GetValue(from), map));
             if (from is Behaviour b) ((Behaviour)to).enabled = b.enabled;
         }

@@ -1,5 +1,6 @@
-// Stand-in for the engine's player services: time, input, screen, application, saved preferences,
-// quality, logging and the attributes and yield instructions the scripts use.
+// Stand-in for the engine's player services.
+// Time, input, screen, application, saved preferences, quality, logging, and the attributes and
+// yield instructions the scripts use.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -19,7 +20,7 @@ namespace UnityEngine
         internal static void Reset() { time = 0; deltaTime = 0; frameCount = 0; }
     }
 
-    public enum KeyCode { None, D, Escape, Home, Menu, LeftArrow, RightArrow }
+    public enum KeyCode { D, Escape, Home, Menu, LeftArrow, RightArrow }
 
     public struct Touch
     {
@@ -64,8 +65,8 @@ namespace UnityEngine
         public static Resolution currentResolution { get { return new Resolution { width = width, height = height }; } }
     }
 
-    public enum RuntimePlatform { Android, IPhonePlayer, LinuxPlayer }
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum RuntimePlatform { Android, IPhonePlayer }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork }
 
     public static class Application
     {
@@ -173,9 +174,6 @@ namespace UnityEngine
     }
 
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class SerializeField : Attribute { }
 
     [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)]
     public sealed class HideInInspector : Attribute { }
