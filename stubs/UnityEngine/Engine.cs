@@ -385,7 +385,7 @@ namespace UnityEngine
             GameObject go = new GameObject(source.name) { tag = source.tag };
             if (!source.activeSelf) go.SetActive(false);
             Transform t = go.transform, s = source.transform;
-            if (parent != null) { parent.children.Add(t); SetParentField(t, parent); }
+            if (parent != null) t.Attach(parent);
             t.localPosition = s.localPosition;
             t.localEulerAngles = s.localEulerAngles;
             t.localScale = s.localScale;
@@ -402,9 +402,6 @@ namespace UnityEngine
             foreach (Transform child in s) Copy(child.gameObject, t, map, pairs);
             return go;
         }
-
-        static readonly FieldInfo parentField = typeof(Transform).GetField("parentTransform", BindingFlags.Instance | BindingFlags.NonPublic);
-        static void SetParentField(Transform t, Transform parent) { parentField.SetValue(t, parent); }
 
         /// <summary>
         /// Copies what the engine serializes: every field of an engine or add-on component, the public fields

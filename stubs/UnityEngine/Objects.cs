@@ -206,6 +206,13 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>Joins a parent keeping the local values, as a copied hierarchy does.</summary>
+        internal void Attach(Transform parent)
+        {
+            parentTransform = parent;
+            parent.children.Add(this);
+        }
+
         public Vector3 lossyScale
         {
             get { return parentTransform == null ? localScale : Vector3.Scale(parentTransform.lossyScale, localScale); }
