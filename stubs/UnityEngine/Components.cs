@@ -222,9 +222,13 @@ namespace UnityEngine
     {
         internal Vector2 Center { get { return transform.position; } }
 
-        internal virtual float Radius
+        internal virtual float Radius { get { return Scaled(0.5f); } }
+
+        /// <summary>A radius grown by the larger of the transform's x and y scales.</summary>
+        protected float Scaled(float radius)
         {
-            get { Vector3 s = transform.lossyScale; return 0.5f * Math.Max(Math.Abs(s.x), Math.Abs(s.y)); }
+            Vector3 s = transform.lossyScale;
+            return radius * Math.Max(Math.Abs(s.x), Math.Abs(s.y));
         }
 
         internal static bool Overlap(Collider2D a, Collider2D b)
@@ -241,10 +245,7 @@ namespace UnityEngine
     {
         public float radius = 0.5f;
 
-        internal override float Radius
-        {
-            get { Vector3 s = transform.lossyScale; return radius * Math.Max(Math.Abs(s.x), Math.Abs(s.y)); }
-        }
+        internal override float Radius { get { return Scaled(radius); } }
     }
 
     public class PolygonCollider2D : Collider2D { }
