@@ -77,11 +77,17 @@ public static class Host
         Input.SetTouch(null);
     }
 
-    /// <summary>Sends a message to the named active object, as a UI button does; returns an error or null.</summary>
+    /// <summary>
+    /// Sends a handler to the named active object, as a tap does on an active button wired to send it there
+    /// (its collider on); returns an error or null.
+    /// </summary>
     public static string Send(string objectName, string method, string arg = null)
     {
-        GameObject go = GameObject.Find(objectName);
-        if (go == null) return "no active object " + objectName;
+        if (GameObject.Find(objectName) == null) return "no active object " + objectName;
+        Wiring button = UnityEngine.Object.FindObjectsOfType<Wiring>().FirstOrDefault(w => w.target != null && w.target.activeInHierarchy
+            && w.target.name == objectName && w.handlers.Contains(method) && w.GetComponent<BoxCollider>().enabled);
+        if (button == null) return "no button sends " + method + " to " + objectName;
+        GameObject go = button.target;
         object value = arg;
         MethodInfo target = go.GetComponents<MonoBehaviour>()
             .SelectMany(b => b.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))

@@ -14,7 +14,7 @@ public static class Program
     public static int Main(string[] args)
     {
         string scene = Scenes.Start;
-        string data = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "SnakyLines");
+        string data = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "ArcadeGame");
         NetworkReachability? reachability = null;
         for (int i = 0; i < args.Length; i++)
         {

@@ -1,8 +1,6 @@
 using System;
 using System.Reflection;
-using PathologicalGames;
 using UnityEngine;
-using Vectrosity;
 
 /// <summary>
 /// The editor's part: builds each scene's objects with the names, tags, components and field values
@@ -22,7 +20,7 @@ public static class Scenes
 
     static void Persistent()
     {
-        GameObject root = Obj("RENVATEC", null, TagHelper.scene_tag);
+        GameObject root = Obj("Services", null, TagHelper.scene_tag);
         root.AddComponent<RENVATECManager>();
         root.AddComponent<FBCustom>();
         root.AddComponent<IAPCustom>();
@@ -49,13 +47,13 @@ public static class Scenes
         Add<GameData>("GameData", root);
         Add<Navigation>("Navigation", root);
         Add<InternetChecker>("InternetChecker", root);
-        Add<RatingDialog>("RatingDialog", root).question = "Enjoying Snaky Lines? Please rate it!";
+        Add<RatingDialog>("RatingDialog", root).question = "Enjoying the game? Please rate it!";
 
         MessageCustom texts = Add<MessageCustom>("Messages", root);
         texts.FACEBOOK_SUCCESS_SHARE_MSG = "Shared on Facebook!";
         texts.FACEBOOK_CANCEL_LOGIN_MSG = "Facebook login was cancelled.";
         texts.FACEBOOK_FAIL_SHARE_MSG = "Sharing on Facebook failed.";
-        texts.FACEBOOK_SHARED_TEXT = "My run in Snaky Lines";
+        texts.FACEBOOK_SHARED_TEXT = "My run in the game";
         texts.FACEBOOK_SHARING = "Sharing...";
         texts.STORE_CONNECTING = "Connecting...";
         texts.GOOGLEPLAY_LOGIN_FAIL = "Google Play sign-in failed.";
@@ -75,9 +73,9 @@ public static class Scenes
         notification.notification = Obj("Message", panel);
         notification.popup = Obj("Popup", notification.notification);
         notification.noti_title = Label("Text", notification.popup);
-        notification.okButtonMiddle = Button("OK", notification.popup, "OK").GetComponent<UIButton>();
-        notification.okButton = Button("Yes", notification.popup, "OK").GetComponent<UIButton>();
-        notification.cancelButton = Button("No", notification.popup, "Cancel").GetComponent<UIButton>();
+        notification.okButtonMiddle = Button("OK", notification.popup, "OK", panel, "OkAction").GetComponent<UIButton>();
+        notification.okButton = Button("Yes", notification.popup, "OK", panel, "OkAction").GetComponent<UIButton>();
+        notification.cancelButton = Button("No", notification.popup, "Cancel", panel, "CloseNotification").GetComponent<UIButton>();
         notification.overlay.SetActive(false);
         notification.notification.SetActive(false);
     }
@@ -96,17 +94,17 @@ public static class Scenes
         MainMenuUI menu = home.AddComponent<MainMenuUI>();
         menu.mainmenu = home;
         menu.camera = camera;
-        menu.singleMode = Button("Play", home, "Play");
+        menu.singleMode = Button("Play", home, "Play", home, "SingleMode");
         menu.singleMode.AddComponent<Floating>();
         menu.singleMode.AddComponent<Motion>();
         menu.singleMode.transform.localPosition = new Vector3(-31, 56, 0);
         menu.singleModeSaved = menu.singleMode.transform;
         menu.singleModeSavedPosition = menu.singleMode.transform.localPosition;
-        menu.friendsMode = Button("Friends", home, "Friends");
-        menu.helpBtn = Button("HelpButton", home, "Help");
-        menu.storeBtn = Button("StoreButton", home, "Store");
-        menu.leaderboardBtn = Button("LeaderboardButton", home, "Leaderboard");
-        menu.settingsBtn = Button("SettingsButton", home, "Settings");
+        menu.friendsMode = Button("Friends", home, "Friends", home, "FriendsMode");
+        menu.helpBtn = Button("HelpButton", home, "Help", home, "OpenHelp");
+        menu.storeBtn = Button("StoreButton", home, "Store", home, "OpenStore");
+        menu.leaderboardBtn = Button("LeaderboardButton", home, "Leaderboard", home, "OpenLeaderboard");
+        menu.settingsBtn = Button("SettingsButton", home, "Settings", home, "OpenSettings");
         Add<Rotate>("Halo", home);
         menu.particleSingleModePrefab = Particles<ParticleAdjust>("Sparkles");
         menu.particleSingleModePrefab2 = Particles<ParticleAutoDestruct>("Sparkles2");
@@ -114,16 +112,16 @@ public static class Scenes
         menu.rightMost = Obj("RightMost", overlay);
         menu.sidemenu = Obj("SideMenu", overlay);
         resolution.sideMenu = menu.sidemenu;
-        menu.settings = Settings(menu.sidemenu);
+        menu.settings = Settings(menu.sidemenu, home);
         menu.help = Panel("Help", menu.sidemenu);
-        menu.help.AddComponent<HelpUI>().home = Button("Home", menu.help, "Back");
+        menu.help.AddComponent<HelpUI>().home = Button("Home", menu.help, "Back", home, "BackToHome");
         Label("Text", menu.help, "Touch the left or right half of the screen to steer. Collect notes and hearts, dodge the rest.");
-        menu.store = Store(menu.sidemenu);
+        menu.store = Store(menu.sidemenu, home, "BackToHome");
         menu.help.SetActive(false);
         menu.store.SetActive(false);
     }
 
-    static GameObject Settings(GameObject parent)
+    static GameObject Settings(GameObject parent, GameObject home)
     {
         GameObject screen = Panel("Settings", parent);
         SettingsMenuUI settings = screen.AddComponent<SettingsMenuUI>();
@@ -131,7 +129,7 @@ public static class Scenes
         settings.music = Toggle("Music", screen);
         settings.vibrate = Toggle("Vibrate", screen);
         settings.light = Add<UI2DSprite>("Light", screen).gameObject;
-        settings.home = Button("Home", screen, "Back");
+        settings.home = Button("Home", screen, "Back", home, "BackToHome");
         screen.SetActive(false);
         return screen;
     }
@@ -139,32 +137,33 @@ public static class Scenes
     /// <summary>A toggle button whose play-animation shows its Cross when the setting is off.</summary>
     static GameObject Toggle(string name, GameObject parent)
     {
-        GameObject button = Button(name, parent, name);
+        GameObject button = Button(name, parent, name, parent, "Toggle" + name);
         GameObject cross = Obj("Cross", button);
         cross.AddComponent<UISprite>();
         button.AddComponent<UIPlayAnimation>().target = cross.AddComponent<Animation>();
         return button;
     }
 
-    static GameObject Store(GameObject parent)
+    /// <summary>The store; its home button sends the back handler to the screen it returns to.</summary>
+    static GameObject Store(GameObject parent, GameObject back, string backHandler)
     {
         GameObject screen = Panel("Store", parent);
         StoreMenuUI store = screen.AddComponent<StoreMenuUI>();
         store.heartNo = Label("Hearts", screen);
-        store.buyHearts10 = Button("Hearts10", screen, "10 hearts");
+        store.buyHearts10 = Button("Hearts10", screen, "10 hearts", screen, "BuyHeart10");
         store.priceHearts10 = Label("Price10", store.buyHearts10);
-        store.buyHearts25 = Button("Hearts25", screen, "25 hearts");
+        store.buyHearts25 = Button("Hearts25", screen, "25 hearts", screen, "BuyHeart25");
         store.priceHearts25 = Label("Price25", store.buyHearts25);
-        store.buyHearts100 = Button("Hearts100", screen, "100 hearts");
+        store.buyHearts100 = Button("Hearts100", screen, "100 hearts", screen, "BuyHeart100");
         store.priceHearts100 = Label("Price100", store.buyHearts100);
         store.noAds = Obj("NoAds", screen);
         store.priceAds = Label("PriceNoAds", store.noAds);
-        GameObject unlock = Button("Unlock", store.noAds, "Unlock");
+        GameObject unlock = Button("Unlock", store.noAds, "Unlock", screen, "BuyNoAds");
         store.buyBtn = unlock.AddComponent<UI2DSprite>();
         store.buyBtnText = Caption(unlock);
-        store.watch = Button("Watch", screen, "Watch a video: +1 heart");
-        store.restoreBtn = Button("Restore", screen, "Restore");
-        store.home = Button("Home", screen, "Back");
+        store.watch = Button("Watch", screen, "Watch a video: +1 heart", screen, "WatchFreeVideo");
+        store.restoreBtn = Button("Restore", screen, "Restore", screen, "RestoreIAP");
+        store.home = Button("Home", screen, "Back", back, backHandler);
         return screen;
     }
 
@@ -184,11 +183,6 @@ public static class Scenes
         Effects effects = Add<Effects>("Effects");
         effects.scoreEffect4Prefab = Burst<ScoreEffect>("ScoreBurst", e => { e.scoreStyle = ScoreEffect.ScoreEffectType.type4; e.rounds = Rings(e.gameObject); e.time = 0.5f; e.size = 2; });
         effects.scoreEffectSpecialPrefab = Burst<ScoreEffect>("SpecialBurst", e => e.scoreStyle = ScoreEffect.ScoreEffectType.type1);
-        GameObject bounce = Burst<BounceEffect>("Bounce", e => { e.rounds = Rings(e.gameObject); e.time = 0.5f; e.size = 2; });
-        Add<Placement>("BouncePlacement").start = () => PoolManager.Pools["BounceEffects"].Spawn(bounce.transform, Vector3.zero, Quaternion.identity);
-        Placement sparks = Add<Placement>("Sparks");
-        sparks.start = () => sparks.gameObject.AddComponent<VisibilityControlAlways>()
-            .Setup(new VectorPoints("Sparks", new[] { new Vector3(-1, 2, 0), new Vector3(1, 2, 0) }, new Material("Sparks"), 2f));
 
         BandVolume band = Add<BandVolume>("BandVolume");
         band.ball = band.transform;
@@ -241,6 +235,9 @@ public static class Scenes
         CheatDiff cheat = test.AddComponent<CheatDiff>();
         cheat.startDiff = Label("StartDifficulty", test);
         cheat.debugMode = Label("DebugMode", test);
+        Button("Harder", test, "+", test, "increaseDiff");
+        Button("Easier", test, "-", test, "decreaseDiff");
+        Button("Debug", test, "Debug", test, "toggleDebugMode");
         Add<RENVATEC_API>("API");
 
         InGameUI inGame = Add<InGameUI>("InGameUI", ui);
@@ -251,7 +248,7 @@ public static class Scenes
         inGame.score.transform.localPosition = new Vector3(-400, 850, 0);
         inGame.scoreObj = inGame.score.gameObject;
         inGame.livesObj = inGame.heart.gameObject;
-        inGame.pauseBtn = Button("PauseButton", inGame.IngameMenu, "Pause").GetComponent<BoxCollider>();
+        inGame.pauseBtn = Button("PauseButton", inGame.IngameMenu, "Pause", inGame.gameObject, "PauseReal").GetComponent<BoxCollider>();
         inGame.scorePlus = new GameObject[2];
         for (int i = 0; i < 2; i++)
         {
@@ -264,24 +261,24 @@ public static class Scenes
         inGame.overlay = Obj("Dim", ui);
         inGame.tutorial = Panel("Tutorial", ui);
         Label("Text", inGame.tutorial, "Touch the left or right half of the screen to steer.");
-        Button("GotIt", inGame.tutorial, "Got it");
+        Button("GotIt", inGame.tutorial, "Got it", inGame.gameObject, "UnTutorial");
         inGame.StartMenu = StartMenu(ui);
         inGame.PauseMenu = PauseMenu(ui);
         inGame.GameoverMenu = GameOver(ui);
-        inGame.StoreMenu = Store(ui).GetComponent<StoreMenuUI>();
+        inGame.StoreMenu = Store(ui, inGame.gameObject, "LoadPauseFromStore").GetComponent<StoreMenuUI>();
         GameObject pause = Panel("PauseUI", ui);
         inGame.pauseGameUI = pause.AddComponent<PauseUI>();
         inGame.pauseGameUI.light_on = Add<UI2DSprite>("Light", pause);
-        Button("Resume", pause, "Resume");
-        Button("Home", pause, "Home");
+        Button("Resume", pause, "Resume", pause, "UnPauseGame");
+        Button("Home", pause, "Home", pause, "Home");
     }
 
     static StartMenuUI StartMenu(GameObject ui)
     {
         GameObject screen = Panel("StartMenu", ui);
         StartMenuUI start = screen.AddComponent<StartMenuUI>();
-        start.title = Label("Title", screen, "Snaky Lines").gameObject;
-        GameObject button = Button("StartButton", screen, "Start");
+        start.title = Label("Title", screen, "Get ready").gameObject;
+        GameObject button = Button("StartButton", screen, "Start", screen, "StartGame");
         start.labelStartBtn = Caption(button);
         start.startBtnCollider = button.GetComponent<BoxCollider>();
         start.slider = Add<UISlider>("Rewind", screen);
@@ -298,10 +295,10 @@ public static class Scenes
         menu.liquid = Add<UI2DSprite>("Timer", screen);
         GameObject timer = Panel("Countdown", screen);
         menu.continueButtonPanel = timer.GetComponent<UIPanel>();
-        menu.continueButton = Button("Continue", timer, "Continue").GetComponent<BoxCollider>();
-        menu.watchAdsBtn = Button("WatchAds", screen, "Watch a video: +1 heart");
-        Button("BuyHearts", screen, "Buy hearts");
-        Button("Giveup", screen, "Give up");
+        menu.continueButton = Button("Continue", timer, "Continue", screen, "Continue").GetComponent<BoxCollider>();
+        menu.watchAdsBtn = Button("WatchAds", screen, "Watch a video: +1 heart", screen, "WatchAds");
+        Button("BuyHearts", screen, "Buy hearts", screen, "BuyHeartToContinue");
+        Button("Giveup", screen, "Give up", screen, "Giveup");
         return menu;
     }
 
@@ -325,12 +322,12 @@ public static class Scenes
         over.targetHeart = Obj("HeartTarget", over.botBG).transform;
         over.targetHeart.localPosition = new Vector3(200, 300, 0);
         over.flyHeart.SetActive(false);
-        over.replayBtn = Button("Replay", over.botBG, "Replay");
-        over.shareBtn = Button("Share", over.botBG, "Share");
+        over.replayBtn = Button("Replay", over.botBG, "Replay", screen, "PreReplay", "Replay");
+        over.shareBtn = Button("Share", over.botBG, "Share", screen, "Share");
         over.shareBtn.AddComponent<Animation>();
-        over.leaderboardBtn = Button("Leaderboard", over.botBG, "Leaderboard");
+        over.leaderboardBtn = Button("Leaderboard", over.botBG, "Leaderboard", screen, "Leaderboard");
         over.leaderboardBtn.AddComponent<Animation>();
-        Button("Menu", over.botBG, "Menu");
+        Button("Menu", over.botBG, "Menu", screen, "LoadMenu");
         over.hackBG = Obj("Backdrop", screen);
         over.overlayForRating = Add<UIWidget>("RatingOverlay", screen);
         over.particles = new ParticleSystem[2];
@@ -473,11 +470,14 @@ public static class Scenes
         return label;
     }
 
-    /// <summary>A button with its caption in a child label named Label.</summary>
-    static GameObject Button(string name, GameObject parent, string caption)
+    /// <summary>A button with its caption in a child label named Label, wired to send its handlers to the target.</summary>
+    static GameObject Button(string name, GameObject parent, string caption, GameObject target, params string[] handlers)
     {
         GameObject go = Obj(name, parent);
         go.AddComponent<UIButton>();
+        Wiring wiring = go.AddComponent<Wiring>();
+        wiring.target = target;
+        wiring.handlers = handlers;
         go.AddComponent<UISprite>();
         go.AddComponent<BoxCollider>();
         Label("Label", go, caption);
@@ -492,9 +492,9 @@ public static class Scenes
     }
 }
 
-/// <summary>A component the editor sets up in place: it runs its set-up on the first frame.</summary>
-public class Placement : MonoBehaviour
+/// <summary>What a button sends when tapped, as the UI add-on wires it: its target object and handlers, in order.</summary>
+public class Wiring : MonoBehaviour
 {
-    public Action start;
-    void Start() { start(); }
+    public GameObject target;
+    public string[] handlers;
 }

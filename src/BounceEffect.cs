@@ -33,7 +33,7 @@ public class BounceEffect : MonoBehaviour {
             case BounceEffectType.type1:
                 alphas = new float[4];
                 scales = new Vector3[4];
-                for (int i = 0; i < rounds.Length; i++)
+                for (int i = 0; i < rounds.Length- 1; i++)
                 {
                     alphas[i] = rounds[i].GetComponent<SpriteRenderer>().color.a;
                     scales[i] = rounds[i].transform.localScale;

@@ -1,9 +1,9 @@
 /// <summary>
-/// Scene names, the tag of the object holding RENVATECManager, and the screen heights that choose the
+/// Scene names, the tag of the object holding the services manager, and the screen heights that choose the
 /// quality level.
 /// </summary>
 public class TagHelper {
-	public const string scene_tag = "RENVATEC";
+	public const string scene_tag = "Services";
 
 	public const string scene_menu = "Menu";
 	public const string scene_menu_low = "MenuLow";

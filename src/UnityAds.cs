@@ -18,11 +18,8 @@ public class UnityAds : MonoBehaviour {
     }
     public void ShowAds(UnityAdsCallback callback){
         Debug.Log ("Show Ads");
-        // Only the first callback is ever subscribed. A different callback passed later is ignored
-        // and the earlier one receives the result.
-        if (callbackUnityAds == null) {
-            callbackUnityAds += callback;
-        }
+        // The callback of this call replaces an earlier one, so the result reaches the screen that asked.
+        callbackUnityAds = callback;
         var options = new ShowOptions { 
             pause = true,
             resultCallback = result =>

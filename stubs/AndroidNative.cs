@@ -1,9 +1,10 @@
 // Stand-in for the Android native plug-in (Google Play billing and Google Play games).
 // Answers arrive on a later frame, as from the device. Billing answers unpaid: a purchase fails and
 // nothing is owned, unless a test's own call sets paid. Google Play signs in a local player; a
-// leaderboard keeps the best score submitted to it.
+// leaderboard keeps the best score submitted to it, across launches, in a file of its own in the data folder.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 
@@ -205,10 +206,16 @@ public class GooglePlayManager : Singletone<GooglePlayManager>
     /// <summary>A leaderboard of the game, as the service's settings hold it; the host declares it.</summary>
     public static void DeclareLeaderBoard(string id, string name) { boards.Add(new GPLeaderBoard(id, name)); }
 
+    /// <summary>The service's copy of the boards: one line a board, its id and best score.</summary>
+    static string Saved { get { return Path.Combine(Application.persistentDataPath, "leaderboards.txt"); } }
+
     internal void SignIn()
     {
         dispatchLater("leaderboards_loeaded", null, () =>
         {
+            if (File.Exists(Saved))
+                foreach (string[] line in File.ReadAllLines(Saved).Select(l => l.Split(' ')))
+                    if (GetLeaderBoard(line[0]) is GPLeaderBoard board) board.best = int.Parse(line[1]);
             player = new GooglePlayerTemplate { playerId = "local-" + Environment.UserName };
             GooglePlayConnection.Connected();
         });
@@ -219,7 +226,9 @@ public class GooglePlayManager : Singletone<GooglePlayManager>
     public void submitScore(string leaderboardName, int score)
     {
         GPLeaderBoard board = boards.Find(b => b.name == leaderboardName);
-        if (board != null && GooglePlayConnection.state == GPConnectionState.STATE_CONNECTED && !(board.best >= score)) board.best = score;
+        if (board == null || GooglePlayConnection.state != GPConnectionState.STATE_CONNECTED || board.best >= score) return;
+        board.best = score;
+        File.WriteAllLines(Saved, boards.Where(b => b.best.HasValue).Select(b => b.id + " " + b.best));
     }
 
     public void showLeaderBoard(string leaderboardName) { shown.Add(leaderboardName); }

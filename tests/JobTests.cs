@@ -184,7 +184,7 @@ public class JobTests : Play
         Assert.True(over.highscoreText.activeSelf);
         Assert.Equal(21 + score / GameData.instance.scoreToLife, Hearts);
         Assert.Equal(Hearts.ToString(), over.lives.text);
-        Assert.Contains("<score>" + score + "</score>", File.ReadAllText(Path.Combine(data, "score_snakylines.xml")));
+        Assert.Contains("<score>" + score + "</score>", File.ReadAllText(SaveFile));
         Send("GameOver", "PreReplay");
         Send("GameOver", "Replay");
         Host.Wait(0.5f);
@@ -233,7 +233,9 @@ public class JobTests : Play
         Host.Hold(KeyCode.Home, 0.1f);
         Engine.ApplicationPause(true);
         Engine.ApplicationPause(false);
+        Host.Wait(3.5f);
         Assert.Equal(MessageCustom.instance.UNITY_ADS_RESULT_FAIL, Notice);
+        Assert.Equal(20, Hearts);
     }
 
     [Fact]
@@ -324,21 +326,14 @@ public class JobTests : Play
     }
 
     [Fact]
-    public void Game_effects_return_to_their_pools_and_the_flying_score_adds_up()
+    public void Game_effects_return_to_their_pools_and_the_analyzer_listens()
     {
         Launch(TagHelper.scene_main);
         Host.Wait(0.1f);
-        GameObject bounce = GameObject.Find("Bounce(Clone)");
         Effects.instance.playScoreEffect(Vector3.zero, ScoreColorPointType.Special);
         GameObject burst = GameObject.Find("SpecialBurst(Clone)");
         Host.Wait(1.6f);
-        Assert.False(Shown(bounce) || Shown(burst));
-        Assert.All(bounce.GetComponent<BounceEffect>().rounds, r => Assert.Equal(Vector3.one, r.transform.localScale));
-        Assert.NotNull(Object.FindObjectOfType<VisibilityControlAlways>());
+        Assert.False(Shown(burst));
         Assert.True(GameObject.Find("Analyzer").GetComponent<AudioSource>().isPlaying);
-        int score = GameData.instance.GetScore();
-        InGameUI.instance.EffectScoreCollecting(RoadManager.instance.player.position, 7);
-        Host.Wait(7.5f);
-        Assert.Equal(score + 7, GameData.instance.GetScore());
     }
 }

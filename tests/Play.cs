@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -8,7 +9,7 @@ using Xunit;
 /// <summary>Launches the game through the example host, in a data folder of the test's own.</summary>
 public abstract class Play : IDisposable
 {
-    protected readonly string data = Path.Combine(Path.GetTempPath(), "snaky-test-" + Guid.NewGuid().ToString("N"));
+    protected readonly string data = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 
     protected void Launch(string scene = Scenes.Start, bool online = true)
     {
@@ -44,6 +45,9 @@ public abstract class Play : IDisposable
     {
         get { return Shown(NotificationUI.instance.notification) ? NotificationUI.instance.noti_title.text : null; }
     }
+
+    /// <summary>The game's save: the one XML file in the data folder.</summary>
+    protected string SaveFile { get { return Directory.GetFiles(data, "*.xml").Single(); } }
 
     protected static int Hearts { get { return GameData.instance.GetCurrentHearts(); } }
 

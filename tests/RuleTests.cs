@@ -73,7 +73,7 @@ public class GameDataRules : Play
 
 public class SaveRules : Play
 {
-    string Xml { get { return File.ReadAllText(Path.Combine(data, "score_snakylines.xml")); } }
+    string Xml { get { return File.ReadAllText(SaveFile); } }
 
     [Fact]
     public void Scores_are_kept_by_the_signed_in_id_else_the_last_id_else_minus_one()
@@ -110,7 +110,7 @@ public class SaveRules : Play
     }
 
     [Fact]
-    public void The_leaderboard_score_is_adopted_when_higher_and_the_local_one_pushed_when_lower()
+    public void The_local_score_is_pushed_when_higher_and_the_board_adopted_at_the_next_sign_in_when_the_save_is_lost()
     {
         Launch();
         Host.Wait(3);
@@ -121,9 +121,11 @@ public class SaveRules : Play
         Assert.Null(board.GetCurrentPlayerScore(GPBoardTimeSpan.ALL_TIME, GPCollectionType.GLOBAL));
         game.setScoreFromLeaderboard(70);
         Assert.Equal(120, board.GetCurrentPlayerScore(GPBoardTimeSpan.ALL_TIME, GPCollectionType.GLOBAL).score);
-        game.setScoreFromLeaderboard(200);
-        Assert.Equal(200, game.GetHighScore());
-        Assert.Equal(200, new GameSerialization().load());
+        File.Delete(SaveFile);
+        Launch();
+        Host.Wait(3);
+        Assert.Equal(120, GameData.instance.GetHighScore());
+        Assert.Equal(120, new GameSerialization().load());
     }
 }
 
@@ -202,15 +204,25 @@ public class TransitionRules : Play
 public class ApiRules : Play
 {
     [Fact]
-    public void A_finished_ad_in_the_continue_menu_adds_a_heart_and_the_store_opens_over_the_game()
+    public void After_a_menu_video_a_finished_ad_in_the_continue_menu_adds_a_heart_there_and_the_store_opens_over_the_game()
     {
-        EnterRun();
+        Launch();
+        Host.Wait(3);
+        Send("MainMenu", "OpenStore");
+        Send("Store", "WatchFreeVideo");
+        Host.Wait(3.5f);
+        Send("MainMenu", "BackToHome");
+        Send("MainMenu", "SingleMode");
+        Host.Wait(2);
+        Send("InGameUI", "UnTutorial");
+        Host.Wait(0.5f);
         RunToCrash();
         int hearts = Hearts;
         Send("PauseMenu", "WatchAds");
         Host.Wait(3.5f);
         Assert.Equal(hearts + 1, Hearts);
-        Assert.True(Shown(InGameUI.instance.PauseMenu.gameObject));
+        Assert.Equal(Hearts.ToString(), InGameUI.instance.PauseMenu.currentHearts.text);
+        Assert.True(InGameUI.instance.PauseMenu.continueButtonPanel.alpha < 0.95f);
         Assert.False(RENVATEC_API.instance.isInContinueMenu);
         Send("PauseMenu", "BuyHeartToContinue");
         Assert.True(Shown(InGameUI.instance.StoreMenu.gameObject));

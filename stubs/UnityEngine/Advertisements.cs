@@ -1,5 +1,6 @@
 // Stand-in for the Unity Ads service.
 // Supported; an ad shown plays for a few seconds, then reports Finished, or the result a test sets.
+// An ad that the application leaves while it plays ends there and reports nothing.
 using System;
 
 namespace UnityEngine.Advertisements
@@ -19,7 +20,14 @@ namespace UnityEngine.Advertisements
         /// <summary>What the next ads report; only a test sets it.</summary>
         public static ShowResult result = ShowResult.Finished;
 
-        static Advertisement() { Engine.Resetting += () => result = ShowResult.Finished; }
+        /// <summary>The ad that plays now, if any.</summary>
+        static object playing;
+
+        static Advertisement()
+        {
+            Engine.Resetting += () => result = ShowResult.Finished;
+            Engine.Pausing += paused => { if (paused) playing = null; };
+        }
 
         public static bool isSupported { get { return true; } }
         public static bool allowPrecache { get; set; }
@@ -28,7 +36,8 @@ namespace UnityEngine.Advertisements
         public static void Show(string zoneId, ShowOptions options)
         {
             ShowResult outcome = result;
-            Engine.Later(adLength, () => options?.resultCallback?.Invoke(outcome));
+            object ad = playing = new object();
+            Engine.Later(adLength, () => { if (playing == ad) options?.resultCallback?.Invoke(outcome); });
         }
     }
 }

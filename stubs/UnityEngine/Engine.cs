@@ -71,6 +71,9 @@ namespace UnityEngine
         /// <summary>Stand-ins of outside services clear their own state here.</summary>
         internal static event Action Resetting;
 
+        /// <summary>Stand-ins of outside services hear of the application's pause and resume here.</summary>
+        internal static event Action<bool> Pausing;
+
         /// <summary>Loads a scene at once, as the player does for the first scene.</summary>
         public static void LoadLevel(string name)
         {
@@ -102,6 +105,7 @@ namespace UnityEngine
         /// <summary>Sends OnApplicationPause to every active script.</summary>
         public static void ApplicationPause(bool paused)
         {
+            Pausing?.Invoke(paused);
             foreach (Behaviour b in behaviours.ToArray())
                 if (b.awoken && !b.destroyed && b.gameObject.activeInHierarchy) Call(b, "OnApplicationPause", paused);
         }
