@@ -84,7 +84,7 @@ public static class Host
     public static string Send(string objectName, string method, string arg = null)
     {
         if (GameObject.Find(objectName) == null) return "no active object " + objectName;
-        Wiring button = UnityEngine.Object.FindObjectsOfType<Wiring>().FirstOrDefault(w => w.target != null && w.target.activeInHierarchy
+        Wiring button = UnityEngine.Object.FindObjectsOfType<Wiring>().FirstOrDefault(w => w.target.activeInHierarchy
             && w.target.name == objectName && w.handlers.Contains(method) && w.GetComponent<BoxCollider>().enabled);
         if (button == null) return "no button sends " + method + " to " + objectName;
         GameObject go = button.target;

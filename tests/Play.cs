@@ -16,11 +16,12 @@ public abstract class Play : IDisposable
         Host.Launch(data, scene, online ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable);
     }
 
-    /// <summary>Launch, the intro, the game scene and past the tutorial: the start menu.</summary>
-    protected void EnterRun()
+    /// <summary>Launch, the intro, what the player does first in the menu, the game scene and past the tutorial: the start menu.</summary>
+    protected void EnterRun(Action inMenu = null)
     {
         Launch();
         Host.Wait(3);
+        inMenu?.Invoke();
         Send("MainMenu", "SingleMode");
         Host.Wait(2);
         Send("InGameUI", "UnTutorial");

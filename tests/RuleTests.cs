@@ -206,16 +206,13 @@ public class ApiRules : Play
     [Fact]
     public void After_a_menu_video_a_finished_ad_in_the_continue_menu_adds_a_heart_there_and_the_store_opens_over_the_game()
     {
-        Launch();
-        Host.Wait(3);
-        Send("MainMenu", "OpenStore");
-        Send("Store", "WatchFreeVideo");
-        Host.Wait(3.5f);
-        Send("MainMenu", "BackToHome");
-        Send("MainMenu", "SingleMode");
-        Host.Wait(2);
-        Send("InGameUI", "UnTutorial");
-        Host.Wait(0.5f);
+        EnterRun(() =>
+        {
+            Send("MainMenu", "OpenStore");
+            Send("Store", "WatchFreeVideo");
+            Host.Wait(3.5f);
+            Send("MainMenu", "BackToHome");
+        });
         RunToCrash();
         int hearts = Hearts;
         Send("PauseMenu", "WatchAds");
