@@ -33,7 +33,7 @@ public class BounceEffect : MonoBehaviour {
             case BounceEffectType.type1:
                 alphas = new float[4];
                 scales = new Vector3[4];
-                for (int i = 0; i < rounds.Length- 1; i++)
+                for (int i = 0; i < rounds.Length; i++)
                 {
                     alphas[i] = rounds[i].GetComponent<SpriteRenderer>().color.a;
                     scales[i] = rounds[i].transform.localScale;
@@ -88,9 +88,11 @@ public class BounceEffect : MonoBehaviour {
         switch (bounceStyle)
         {
             case BounceEffectType.type1:
-                // Alpha is forced to 1, not to the alpha read in Awake.
+                // Alpha is forced to 1, not to the alpha read in Awake. Tweens still running from the
+                // last spawn are cancelled first.
                 for (int i = 0; i < rounds.Length; i++)
                 {
+                    LeanTween.cancel(rounds[i]);
                     Color color = rounds[i].GetComponent<SpriteRenderer>().color;
                     rounds[i].GetComponent<SpriteRenderer>().color = new Color(color.r, color.g, color.b, 1f);
                     rounds[i].transform.localScale = scales[i];

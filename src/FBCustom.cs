@@ -82,6 +82,7 @@ public class FBCustom : MonoBehaviour
         tex.ReadPixels(new Rect(0, 0, width, height), 0, 0);
         tex.Apply();
 
+        Destroy(texture);
         texture = tex;
     }
 
@@ -97,6 +98,7 @@ public class FBCustom : MonoBehaviour
 		tex.Apply();
 
 		byte[] screenshot = tex.EncodeToPNG();
+		Destroy(tex);
 
 		RENVATECManager.instance.Sharing();
 

@@ -12,7 +12,7 @@ public class FlurryComponent : MonoBehaviour
 		FlurryPlugin.getInstance().start();
 	}
 	
-	void Destroy()
+	void OnDestroy()
 	{
 	    FlurryPlugin.getInstance().end();
 	}

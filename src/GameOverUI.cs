@@ -53,7 +53,7 @@ public class GameOverUI : MonoBehaviour {
 	{
 		// Each time the bar reaches its target, one pending life is used up. With 2 lives and a
 		// 0.4 remainder the bar fills to 1, then to 1 again, then from 0 to 0.4, and two hearts
-		// fly.
+		// fly. A bar whose arrival sends the next heart waits until the heart in flight has landed.
 		if(newlives >= 0)
 		{
 			InGameUI.instance.DisableUI();
@@ -61,7 +61,7 @@ public class GameOverUI : MonoBehaviour {
 			// The step is deltaTime over the remaining gap, so the bar speeds up near the end. A
 			// zero gap gives infinity, which Lerp clamps to 1.
 			overlayBar.fillAmount = Mathf.Lerp(overlayBar.fillAmount,percent,Time.deltaTime/tmpdis);
-			if(Mathf.Abs(overlayBar.fillAmount - percent) < 0.03f)
+			if((!playAnimHeart || newlives == 0) && Mathf.Abs(overlayBar.fillAmount - percent) < 0.03f)
 			{
 				overlayBar.fillAmount = percent;
 				newlives--;

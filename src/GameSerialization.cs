@@ -61,9 +61,9 @@ public class GameSerialization {
             }
             if (!isExisted)
             {
-                // An offline purchase with no matching record is stored under "-1", not under
-                // lastUserID.
-                data.dataScore.Add(new SerializationData.ScoreData("-1", isPurchased));
+                // An offline purchase with no matching record is stored under lastUserID, where
+                // offline loads look for it.
+                data.dataScore.Add(new SerializationData.ScoreData(data.lastUserID, isPurchased));
             }
         }
         writeXML();
@@ -110,7 +110,7 @@ public class GameSerialization {
             }
             if (!isExisted)
             {
-                data.dataScore.Add(new SerializationData.ScoreData("-1", highScore));
+                data.dataScore.Add(new SerializationData.ScoreData(data.lastUserID, highScore));
             }
         }
 

@@ -324,9 +324,9 @@ public class MovingObstacle : MonoBehaviour
 		{
 			if (animationlevel >= ENABLE_ANIM_SWITCH_COLOR || !showOnce)
 			{
-				showOnce = true;
 				if (Time.time - lastChange > updateDurationCircleSquare)
 				{
+					showOnce = true;
 					lastChange = Time.time;
 					int rowsPerColumn = 7;
 					for (int i = 0; i < 6; i++)
@@ -350,7 +350,7 @@ public class MovingObstacle : MonoBehaviour
 							currentIndexColumns[i]--;
 						}
 						// At low quality every column shows its bottom cell instead of the moving
-						// one; showOnce lets this run exactly once.
+						// one; showOnce lets this run once per spawn.
 						columns[i * rowsPerColumn + ((animationlevel >= ENABLE_ANIM_SWITCH_COLOR) ? currentIndexColumns[i] : 0)].SetActive(true);
 					}
 				}
@@ -360,9 +360,9 @@ public class MovingObstacle : MonoBehaviour
 		{
 			if (animationlevel >= ENABLE_ANIM_SWITCH_COLOR || !showOnce)
 			{
-				showOnce = true;
 				if (Time.time - lastChange > updateDurationCircleSquare)
 				{
+					showOnce = true;
 					lastChange = Time.time;
 					int rowsPerColumn = 7;
 					for (int j = 0; j < 6; j++)
@@ -543,6 +543,7 @@ public class MovingObstacle : MonoBehaviour
 		{
 			// Six columns of seven cells. The children must hold exactly 42 cells in column order,
 			// or filling overflows or leaves nulls.
+			showOnce = false;
 			columns = new GameObject[42];
 			targetIndexColumns = new int[columns.Length];
 			currentIndexColumns = new int[columns.Length];
@@ -607,6 +608,7 @@ public class MovingObstacle : MonoBehaviour
 		{
 			// Four groups of 42 cells each, filled group, then column, then cell, to match the
 			// index used in Update.
+			showOnce = false;
 			columnsCubeBig = new GameObject[168];
 			int count = 0;
 			foreach (Transform face in base.transform)
@@ -628,7 +630,7 @@ public class MovingObstacle : MonoBehaviour
 
 	private void resetVolumnBar(bool flag)
 	{
-		if (flag && bars[0] != null)
+		if (bars.Length > 0 && bars[0] != null)
 		{
 			bars[0].transform.parent.gameObject.SetActive(flag);
 			if (flag)
@@ -643,7 +645,7 @@ public class MovingObstacle : MonoBehaviour
 
 	private void resetSquare(bool flag)
 	{
-		if (flag && squares[0] != null)
+		if (squares.Length > 0 && squares[0] != null)
 		{
 			squares[0].transform.parent.gameObject.SetActive(flag);
 		}

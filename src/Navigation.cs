@@ -92,6 +92,7 @@ public class Navigation : MonoBehaviour {
         if (!pauseStatus) {
             if(pressedHome){
                 RENVATEC_API.instance.handleAdsGamePause();
+                pressedHome = false;
             }
         }
     }

@@ -51,6 +51,8 @@ public class NotificationUI : MonoBehaviour
 
 	private void StartAnim()
 	{
+		// A popup opened while the last one closes cancels its pending Disable.
+		CancelInvoke("Disable");
 		// When a popup is already open, only its content changes, so it doesn't replay the
 		// grow-in.
 		if(!inNotification)
@@ -143,15 +145,16 @@ public class NotificationUI : MonoBehaviour
 
 	public void OkAction()
 	{
-		// The popup starts closing before the callback runs. The callback is cleared after it
-		// runs, so it fires at most once.
+		// The popup starts closing before the callback runs. The callback is cleared before it
+		// runs, so it fires at most once and a callback that opens another popup keeps its own.
 		CloseNotification();
 
 		// Call function back
 		if(callback != null)
 		{
-			callback();
+			CallbackNotification func = callback;
 			callback = null;
+			func();
 		}
 	}
 

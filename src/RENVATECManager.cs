@@ -84,7 +84,7 @@ public class RENVATECManager : MonoBehaviour {
         if(result == null)
 		{
 			NotificationUI.instance.AddNotification(MessageCustom.instance.FACEBOOK_FAIL_SHARE_MSG);
-			CallBackShareFB(true);
+			CallBackShareFB(false);
 		}
 		else if (!string.IsNullOrEmpty(result.Error))
 		{
@@ -188,7 +188,7 @@ public class RENVATECManager : MonoBehaviour {
 
     public void OnLeaderBoardsLoaded()
     {
-        GPLeaderBoard leader = Singletone<GooglePlayManager>.instance.GetLeaderBoard("YOUR_LEADERBOARD_ID");
+        GPLeaderBoard leader = Singletone<GooglePlayManager>.instance.GetLeaderBoard(RENVATEC_API.LEADER_BOARD_ID);
         if (leader != null)
         {
             GPScore score = leader.GetCurrentPlayerScore(GPBoardTimeSpan.ALL_TIME, GPCollectionType.GLOBAL);

@@ -150,7 +150,7 @@ public class RENVATEC_API : MonoBehaviour {
                     Debug.Log ("OnViewAdsCallback , result Failed");
                 }
                 NotificationUI.instance.AddNotification (MessageCustom.instance.UNITY_ADS_RESULT_FAIL,() =>{
-                    if(!CheckCurrentScene(TagHelper.scene_menu) || CheckCurrentScene(TagHelper.scene_menu_low)){
+                    if(!(CheckCurrentScene(TagHelper.scene_menu) || CheckCurrentScene(TagHelper.scene_menu_low))){
                         if(isInContinueMenu){
                             InGameUI.instance.LoadPause(false);
                         }
@@ -183,7 +183,7 @@ public class RENVATEC_API : MonoBehaviour {
                     Debug.Log ("OnViewAdsCallback , result Skipped");
                 }
                 NotificationUI.instance.AddNotification (MessageCustom.instance.UNITY_ADS_RESULT_SKIP,() =>{
-                    if(!CheckCurrentScene(TagHelper.scene_menu) || CheckCurrentScene(TagHelper.scene_menu_low)){
+                    if(!(CheckCurrentScene(TagHelper.scene_menu) || CheckCurrentScene(TagHelper.scene_menu_low))){
                         if(isInContinueMenu){
                             InGameUI.instance.LoadPause(false);
                         }

@@ -239,7 +239,7 @@ public class RoadManager : MonoBehaviour
             else {
 
                 random = UnityEngine.Random.Range(0, Segments.contentCount[Segments.bonusLevel]);
-                if (random == 9)
+                if (random == 10)
                 {
                     heartGot = true;
                 }
@@ -486,6 +486,7 @@ public class RoadManager : MonoBehaviour
 	public void clearHistory(Vector3 pos)
     {
 		history.Clear();
+		historyDistances.Clear();
 		for (int i = 0; i < historyLength; i++)
         {
 			// Tightly stacked points at one spot, each nudged slightly along y, so the trail has a
@@ -497,6 +498,7 @@ public class RoadManager : MonoBehaviour
 	public void clearHistoryBasedOnLine(float dist)
     {
         history.Clear();
+        historyDistances.Clear();
         int index;
         Vector3 pos = Vector3.zero;
 
@@ -515,7 +517,8 @@ public class RoadManager : MonoBehaviour
     }
     Vector3 getPosition(float distance, out int index)
     {
-		index = 0;
+		// Past the last stored distance the last interval is used.
+		index = distances.Length - 2;
 		// find first distance that's greater than "distance"
 		for (int i = 0; i < distances.Length; i++)
         {
@@ -565,8 +568,8 @@ public class RoadManager : MonoBehaviour
 
 		for(int pos = 0; pos < scorePointsPlaced.Count; pos ++){
 			foreach(Transform t in scorePointsPlaced[pos]){
-                // Every score point, hearts included, is returned to the ScoreItems pool here.
-                PathologicalGames.PoolManager.Pools["ScoreItems"].Despawn(t);
+                // Hearts, which have no MusicScale, go back to their own pool, as in removeOldContent.
+                PathologicalGames.PoolManager.Pools[t.GetComponent<MusicScale>() == null ? "HeartItems" : "ScoreItems"].Despawn(t);
 			} 
 		}
 		obstaclesPlaced.Clear();

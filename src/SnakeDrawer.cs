@@ -48,7 +48,8 @@ public class SnakeDrawer : MonoBehaviour {
 
 	public void drawSpecialSnake(List<Vector3> history, List<Vector3> normal, float angle) {
 
-		// A new death line is made on every call, replacing any line already held in snakeDeath.
+		// A new death line is made on every call, destroying any line already held in snakeDeath.
+		VectorLine.Destroy(ref snakeDeath);
 		snakeDeath = new VectorLine("SnakeDeath", normal, deathMaterial, 5f, LineType.Continuous, Joins.Weld);
 		snakeDeath.continuousTexture = true;
 		snakeDeath.endCap = "RoundedEndDeath";

@@ -53,10 +53,11 @@ public class TransitionScene : MonoBehaviour
 				
 				if(CallbackAfterTransit != null)
 				{
-					CallbackAfterTransit();
-				
-					// Cleared after running so each callback fires for one transition only.
+					// Cleared before running so each callback fires for one transition only, and a
+					// callback that starts another transition keeps that one's callback.
+					CallBackAfterTransitDelegate callback = CallbackAfterTransit;
 					CallbackAfterTransit = null;
+					callback();
 					
 				}
 			}
@@ -72,9 +73,9 @@ public class TransitionScene : MonoBehaviour
 				
 				if(CallbackAfterTransit != null)
 				{
-					CallbackAfterTransit();
-				
+					CallBackAfterTransitDelegate callback = CallbackAfterTransit;
 					CallbackAfterTransit = null;
+					callback();
 					
 				}
 			}

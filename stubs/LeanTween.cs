@@ -1,6 +1,6 @@
 // Stand-in for the LeanTween add-on.
 // Scale and alpha tweens on a game object, with ease and delay, change the value over the frames of
-// their time; cancel stops one.
+// their time; cancel stops one, or every tween on an object.
 using UnityEngine;
 
 public enum LeanTweenType { linear, easeOutExpo }
@@ -9,6 +9,12 @@ public static class LeanTween
 {
     public static LTDescr scale(GameObject go, Vector3 to, float time) { return LTDescr.Make(go, true, to, time); }
     public static LTDescr alpha(GameObject go, float to, float time) { return LTDescr.Make(go, false, new Vector3(to, 0, 0), time); }
+
+    /// <summary>Stops every tween on the object.</summary>
+    public static void cancel(GameObject go)
+    {
+        foreach (LTDescr d in go.GetComponents<LTDescr>()) d.cancel();
+    }
 }
 
 public class LTDescr : MonoBehaviour

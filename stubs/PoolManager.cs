@@ -49,11 +49,17 @@ namespace PathologicalGames
             return instance;
         }
 
+        /// <summary>An instance that this pool did not spawn is left as it is, with a log line.</summary>
         public void Despawn(Transform instance)
         {
+            if (!prefabOf.ContainsKey(instance))
+            {
+                Debug.Log("SpawnPool: " + instance.name + " is not an instance of this pool; not despawned");
+                return;
+            }
             instance.gameObject.BroadcastMessage("OnDespawned");
             instance.gameObject.SetActive(false);
-            if (prefabOf.ContainsKey(instance) && !despawned.Contains(instance)) despawned.Add(instance);
+            if (!despawned.Contains(instance)) despawned.Add(instance);
         }
     }
 }

@@ -129,6 +129,9 @@ public class JobTests : Play
         Assert.Equal(GameData.instance.GetScore().ToString(), InGameUI.instance.score.text);
         Assert.NotNull(GameObject.Find("SnakePart(Clone)"));
         Assert.Equal(0.5f, Object.FindObjectOfType<BGEffect>().sprites[0].transform.localScale.x, 3);
+        MovingObstacle[] placed = Object.FindObjectsOfType<MovingObstacle>();
+        Assert.Contains(placed, o => o.getType() != ObstacleType.Bar);
+        Assert.All(placed, o => Assert.Equal(o.getType() == ObstacleType.Bar, o.bars[0].transform.parent.gameObject.activeSelf));
     }
 
     [Fact]
@@ -175,11 +178,14 @@ public class JobTests : Play
     {
         EnterRun();
         RunToCrash();
-        Send("PauseMenu", "Giveup");
-        Host.Wait(4);
         GameOverUI over = InGameUI.instance.GameoverMenu;
+        // A heart that flies longer than a bar fill, and a score worth two lives or more.
+        over.targetHeart.localPosition = new Vector3(0, 1600, 0);
+        GameData.instance.IncreareScore(GameData.instance.scoreToLife);
+        Send("PauseMenu", "Giveup");
+        Host.Wait(8);
         int score = GameData.instance.GetScore();
-        Assert.True(score >= GameData.instance.scoreToLife);
+        Assert.True(score >= 2 * GameData.instance.scoreToLife);
         Assert.Equal(score.ToString(), over.score.text);
         Assert.True(over.highscoreText.activeSelf);
         Assert.Equal(21 + score / GameData.instance.scoreToLife, Hearts);
@@ -236,6 +242,12 @@ public class JobTests : Play
         Host.Wait(3.5f);
         Assert.Equal(MessageCustom.instance.UNITY_ADS_RESULT_FAIL, Notice);
         Assert.Equal(20, Hearts);
+        Send("Notification", "OkAction");
+        Host.Wait(0.3f);
+        Send("Store", "WatchFreeVideo");
+        Engine.ApplicationPause(true);
+        Engine.ApplicationPause(false);
+        Assert.Null(Notice);
     }
 
     [Fact]
@@ -258,6 +270,12 @@ public class JobTests : Play
         Assert.Equal(11, calls);
         Host.Wait(0.3f);
         Assert.Null(Notice);
+        n.AddNotification("first", () => n.AddNotification("second", () => calls += 100));
+        n.OkAction();
+        Host.Wait(0.3f);
+        Assert.Equal("second", Notice);
+        n.OkAction();
+        Assert.Equal(111, calls);
     }
 
     [Fact]

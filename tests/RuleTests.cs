@@ -1,5 +1,6 @@
 using System.IO;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
@@ -96,6 +97,25 @@ public class SaveRules : Play
     }
 
     [Fact]
+    public void An_offline_save_goes_to_the_last_signed_in_player_even_before_that_player_has_a_record()
+    {
+        Launch();
+        Host.Wait(0.1f);
+        GooglePlayConnection.instance.connect();
+        Host.Wait(0.1f);
+        GameSerialization save = new GameSerialization();
+        Assert.Equal(0, save.load());
+        save.writeXML();
+        Launch(Scenes.Start, false);
+        Host.Wait(0.1f);
+        save = new GameSerialization();
+        save.save(40);
+        save.save(50);
+        Assert.Equal(50, save.load());
+        Assert.Single(Regex.Matches(Xml, "<Score>"));
+    }
+
+    [Fact]
     public void The_ad_purchase_is_kept_for_the_player_that_made_it()
     {
         Launch();
@@ -155,6 +175,17 @@ public class RoadRules : Play
     }
 
     [Fact]
+    public void A_reset_returns_a_placed_heart_to_its_pool()
+    {
+        EnterRun();
+        Send("StartMenu", "StartGame");
+        Host.Wait(0.3f);
+        Assert.NotNull(Object.FindObjectOfType<HeartEffects>());
+        RoadManager.instance.reset();
+        Assert.Null(Object.FindObjectOfType<HeartEffects>());
+    }
+
+    [Fact]
     public void Steering_moves_the_player_sideways_and_a_wall_bounces_it_back_with_a_penalty()
     {
         Launch(TagHelper.scene_main);
@@ -198,6 +229,9 @@ public class TransitionRules : Play
         Assert.Equal(0, GameObject.FindWithTag("Overlay").GetComponent<UIPanel>().alpha);
         Host.Wait(1);
         Assert.Equal(2, calls);
+        TransitionScene.instance.TransitionIn(() => TransitionScene.instance.TransitionOut(() => calls++, 5), 5);
+        Host.Wait(3);
+        Assert.Equal(3, calls);
     }
 }
 

@@ -163,6 +163,11 @@ namespace UnityEngine
             timers.Add(new Timed { due = Time.time + delay, owner = owner, method = method });
         }
 
+        internal static void CancelInvoke(MonoBehaviour owner, string method)
+        {
+            timers.RemoveAll(t => ReferenceEquals(t.owner, owner) && t.method == method);
+        }
+
         internal static void Destroy(Object obj, float delay)
         {
             if (obj == null) return;
@@ -237,7 +242,11 @@ namespace UnityEngine
                 comp.gameObject.components.Remove(comp);
                 return;
             }
-            GameObject go = (GameObject)obj;
+            if (!(obj is GameObject go))
+            {
+                obj.destroyed = true;
+                return;
+            }
             go.transform.parent?.children.Remove(go.transform);
             foreach (GameObject g in Tree(go))
             {
