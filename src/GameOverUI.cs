@@ -33,7 +33,6 @@ public class GameOverUI : MonoBehaviour {
 	private int newlives = -1;
 	private bool playAnimHeart = false;
 	public float themeMusicDelayContinue = 0.2f;
-	private static InternetChecker.Internet je;
 
 	void Awake()
 	{

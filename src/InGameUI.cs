@@ -335,10 +335,9 @@ public class InGameUI : MonoBehaviour {
 	/// effect starts where the item was seen and flies to the score label.
 	/// </summary>
 	public void EffectScoreCollecting(Vector3 pos, float pointScore) {
-		Vector3 temp = Camera.main.WorldToScreenPoint(pos);
-		Vector3 prefab2d = cameraUI.ScreenToWorldPoint(temp);
-		Transform g = PoolManager.Pools["FlyScore"].Spawn(prefabFly.transform,prefab2d,Quaternion.identity);
-		g.GetComponent<FlyEffect>().SetupAnimation(prefab2d, score.transform.position ,pointScore);	
+		Vector3 uiPosition = cameraUI.ScreenToWorldPoint(Camera.main.WorldToScreenPoint(pos));
+		Transform g = PoolManager.Pools["FlyScore"].Spawn(prefabFly.transform,uiPosition,Quaternion.identity);
+		g.GetComponent<FlyEffect>().SetupAnimation(uiPosition, score.transform.position ,pointScore);	
 
 	}
 

@@ -29,7 +29,6 @@ public class Navigation : MonoBehaviour {
     // Update is called once per frame
     float maxDelay = 2f;
     float delayInactive;
-    static NotificationUI.CallbackNotification jc;
     void Update () {
 
         if (Application.platform == RuntimePlatform.Android) {

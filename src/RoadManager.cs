@@ -365,26 +365,26 @@ public class RoadManager : MonoBehaviour
 			Vector3 pos = getPosition(position2, out index);
 			Vector3 normal = normalVectorByDist(position2);
 
-			Transform tracenseform;
+			Transform itemTransform;
 
             // Hearts turn with the track; score notes always stay upright.
             if (obs.color.Equals(ScoreColorPointType.Heart))
             {
                 float angle = anglebyDist(position2);
-                tracenseform = PathologicalGames.PoolManager.Pools["HeartItems"].Spawn(
+                itemTransform = PathologicalGames.PoolManager.Pools["HeartItems"].Spawn(
                     heartItemPrefab.transform, pos + normal * obs.offset + zOffset, Quaternion.identity);
-                tracenseform.localEulerAngles = new Vector3(0, 0, angle);
+                itemTransform.localEulerAngles = new Vector3(0, 0, angle);
             }
             else {
-                tracenseform = PathologicalGames.PoolManager.Pools["ScoreItems"].Spawn(
+                itemTransform = PathologicalGames.PoolManager.Pools["ScoreItems"].Spawn(
                 scoreItemPrefab.transform, pos + normal * obs.offset + zOffset, Quaternion.identity);
 
-                MusicScale musicScale = tracenseform.gameObject.GetComponent<MusicScale>();
-                tracenseform.localEulerAngles = new Vector3(0, 0, 0);
+                MusicScale musicScale = itemTransform.gameObject.GetComponent<MusicScale>();
+                itemTransform.localEulerAngles = new Vector3(0, 0, 0);
                 musicScale.Init(obs.color);
             }
 
-			scorePointsTo[i] = tracenseform;
+			scorePointsTo[i] = itemTransform;
 		}
 		// Both lists gain one entry per placed content, keeping them the same length so old
 		// content can be removed in step by index 0.
@@ -434,15 +434,15 @@ public class RoadManager : MonoBehaviour
 	}
 	List<Vector3> combineSplinePoints(Dictionary<string, Vector3[]> points, string[] order, int count)
     {
-		List<Vector3> animationPoints22 = new List<Vector3>();
+		List<Vector3> combinedPoints = new List<Vector3>();
 		for (int i = 0; i < count; i++)
         {
 			int index = i % order.Length; // wrap around
 			string segment = order[index];
 			Vector3[] segPoints = points[segment];
-			addSegment(segPoints, animationPoints22); // concatenate
+			addSegment(segPoints, combinedPoints); // concatenate
 		}
-		return animationPoints22;
+		return combinedPoints;
 	}
 	List<Vector3> makeSpline(List<Vector3> splinePoints, int pointCount)
     {
