@@ -71,9 +71,9 @@ public class Audio : MonoBehaviour
 	}
 	
 	void Awake() {
-        isVolumeSound = PlayerPrefs.GetInt("isVolumeSound", 1) == 1 ? true : false;
-        isVolumeMusic = PlayerPrefs.GetInt("isVolumeMusic", 1) == 1 ? true : false;
-        isVibrate = PlayerPrefs.GetInt("isVibrate", 1) == 1 ? true : false;
+        isVolumeSound = PlayerPrefs.GetInt("isVolumeSound", 1) == 1;
+        isVolumeMusic = PlayerPrefs.GetInt("isVolumeMusic", 1) == 1;
+        isVibrate = PlayerPrefs.GetInt("isVibrate", 1) == 1;
 		
 		DontDestroyOnLoad(gameObject);
 	}

@@ -420,7 +420,7 @@ public class MovingObstacle : MonoBehaviour
 				}
 				simplesquares[m].transform.localScale -= new Vector3(0.01f, 0.01f, 0f);
 				// A ring shrinks 0.01 per frame and at 0.1 snaps back to 1, where it queues again.
-				if ((double)simplesquares[m].transform.localScale.x <= 0.1)
+				if (simplesquares[m].transform.localScale.x <= 0.1)
 				{
 					simplesquares[m].transform.localScale = new Vector3(1f, 1f, 0f);
 					index++;
@@ -509,7 +509,7 @@ public class MovingObstacle : MonoBehaviour
 				rotationSpeed = 100;
 				break;
 			}
-			base.transform.localEulerAngles += new Vector3(0f, 0f, Time.deltaTime * (float)rotationSpeed);
+			base.transform.localEulerAngles += new Vector3(0f, 0f, Time.deltaTime * rotationSpeed);
 		}
 		// When play stops the ping-pong tween is paused, and cancelled marks it so it resumes only
 		// once play runs again.
@@ -534,7 +534,7 @@ public class MovingObstacle : MonoBehaviour
 	{
 		// Integer a/b already truncates toward zero before the floor, so for negative a this gives
 		// the same as a % b.
-		return a - b * Mathf.FloorToInt((float)(a / b));
+		return a - b * Mathf.FloorToInt(a / b);
 	}
 
 	private void resetYellowCube(bool flag)
@@ -576,7 +576,7 @@ public class MovingObstacle : MonoBehaviour
 				{
 					// Rings after the first start 0.15 smaller each: ring 1 at 1, ring 2 at 0.85,
 					// ring 3 at 0.7.
-					simplesquares[i].transform.localScale = new Vector3(1f - (float)(i - 1) * 0.15f, 1f - (float)(i - 1) * 0.15f, 0f);
+					simplesquares[i].transform.localScale = new Vector3(1f - (i - 1) * 0.15f, 1f - (i - 1) * 0.15f, 0f);
 				}
 				else
 				{

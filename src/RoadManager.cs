@@ -135,13 +135,11 @@ public class RoadManager : MonoBehaviour
         if (!passed)
         {
             level++;
-            int levelTarget;
-            levelTarget = level - 1 < 0 ? 0 : level - 1;
+            int levelTarget = level - 1 < 0 ? 0 : level - 1;
             int texIndex = levelTarget % roadTexture.Length;
             lineMaterial.SetTexture("_MainTex", roadTexture[texIndex]);
-            int texIndex2 = levelTarget % roadTexture.Length;
-            lineMaterialOverlay.SetTexture("_MainTex", roadTexture[texIndex2]);
-            oldBlink = roadTexture[texIndex2];
+            lineMaterialOverlay.SetTexture("_MainTex", roadTexture[texIndex]);
+            oldBlink = roadTexture[texIndex];
             alphaRoad = 1;
         }
     }
@@ -491,7 +489,7 @@ public class RoadManager : MonoBehaviour
         {
 			// Tightly stacked points at one spot, each nudged slightly along y, so the trail has a
 			// length but no two points are identical.
-			history.Insert(0,  pos + (float)i * new Vector3(0, -0.0001f, 0));
+			history.Insert(0,  pos + i * new Vector3(0, -0.0001f, 0));
 			historyDistances.Add(0.05f);
 		}
 	}
@@ -956,11 +954,10 @@ public class RoadManager : MonoBehaviour
 	[HideInInspector]
 	public bool isTutorial {
 		get{ 
-            return PlayerPrefs.GetInt("isTutorial", 1) ==1 ? true : false;
+            return PlayerPrefs.GetInt("isTutorial", 1) ==1;
 		}
 	    set{ 
-            bool temp = value;
-            PlayerPrefs.SetInt("isTutorial", temp ? 1 : 0);
+            PlayerPrefs.SetInt("isTutorial", value ? 1 : 0);
 		}
 	}
 	

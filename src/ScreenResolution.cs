@@ -19,7 +19,7 @@ public class ScreenResolution : MonoBehaviour {
 	}
 	
 	void Awake () {
-		screenWidth = Mathf.Round((float)(Screen.width  * 1920f / Screen.height)) - 5;
+		screenWidth = Mathf.Round(Screen.width  * 1920f / Screen.height) - 5;
 		screenHeight = Screen.height;
 		Debug.Log ("Screen " + screenWidth);
 		UpdateWidgets ();

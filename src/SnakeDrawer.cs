@@ -146,7 +146,7 @@ public class SnakeDrawer : MonoBehaviour {
 				snakePart.transform.parent = snakeTrans;
 				// Scale grows with the index; with 10 points, part 0 is scaled by 0.017 and part 9
 				// by 0.17.
-				snakePart.transform.localScale *= (float)(i + 1) / (float)history.Count * 0.17f;
+				snakePart.transform.localScale *= (float)(i + 1) / history.Count * 0.17f;
 				if (i >= divider) {
 					snakePart.AddComponent<CircleCollider2D> ();
 					snakeColliders.Add (snakePart.GetComponent<CircleCollider2D> ());
@@ -193,7 +193,7 @@ public class SnakeDrawer : MonoBehaviour {
 				SpriteRenderer sr = snakeParts [i].GetComponent<Snake> ().sprite;
 				Color c = colors [i];
 				// Alpha rises with the index, from 0 for the first part to (n-1)/n for the last.
-				sr.color = new Color (c.r, c.g, c.b, (float)i / (float)snakeParts.Count);
+				sr.color = new Color (c.r, c.g, c.b, (float)i / snakeParts.Count);
 			}
 		}
 	}
@@ -205,7 +205,7 @@ public class SnakeDrawer : MonoBehaviour {
 		for (int i = 0; i < size; i++) {
 			// Width rises from 5% of the base width at index 0 to just under 105% at the last
 			// index.
-			widths [i] = width * ((float)i / (float)size + 0.05f);
+			widths [i] = width * ((float)i / size + 0.05f);
 			colors [i] = new Color (1f, 1f, 1f, 0);
 		}
 	}
@@ -251,7 +251,7 @@ public class SnakeDrawer : MonoBehaviour {
 			float blu = Mathf.Sin(frequency3*i + phase3) * width + center;
 			// Unlike makeColorGradient, this version fades alpha linearly from 0 at index 0 up to
 			// (len-1)/len.
-			result[i] = new Color(red / 255f, grn / 255f, blu / 255f, (float)i / (float)len);
+			result[i] = new Color(red / 255f, grn / 255f, blu / 255f, (float)i / len);
 		}
 		return result;
 	}
