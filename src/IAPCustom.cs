@@ -157,7 +157,7 @@ public class IAPCustom : MonoBehaviour
     void onVerificationResponce(CEvent e)
     {
         IOSStoreKitVerificationResponse response = e.data as IOSStoreKitVerificationResponse;
-        if (response.status == 0)
+        if (response.status == IOSStoreResultCode.STATUS_OK)
         {
             if (CallBackVerification != null)
             {

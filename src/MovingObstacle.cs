@@ -438,7 +438,7 @@ public class MovingObstacle : MonoBehaviour
 			// Atan and then the half-plane fix below turn the offset into a z-angle; the -90 makes
 			// the sprite's up axis point along the offset. A zero offset gives NaN, which is
 			// replaced by 0.
-			float angle = 57.29578f * Mathf.Atan(direction.y / direction.x) - 90f;
+			float angle = Mathf.Rad2Deg * Mathf.Atan(direction.y / direction.x) - 90f;
 			if (float.IsNaN(angle))
 			{
 				angle = 0f;
@@ -477,7 +477,7 @@ public class MovingObstacle : MonoBehaviour
 				target = origin;
 			}
 			Vector3 offset = base.transform.position - target;
-			float angle = 57.29578f * Mathf.Atan(offset.y / offset.x) - 90f;
+			float angle = Mathf.Rad2Deg * Mathf.Atan(offset.y / offset.x) - 90f;
 			if (float.IsNaN(angle))
 			{
 				angle = 0f;
